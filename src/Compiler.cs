@@ -56,6 +56,10 @@ namespace Smarty
         /// </summary>
         internal static Regex Method2 = new Regex(@"([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+", RegexOptions.Compiled);
         /// <summary>
+        /// Build edit control tag: name=value pairs, each value bare or in double quotes
+        /// </summary>
+        internal static Regex BuildEditControlTag = new Regex(@"\Gbuild_edit_control(\s+(?<name>[A-Za-z0-9_]+)=(""(?<value>[^""]*)""|(?<value>[^\s}""]+)))*\s*\}", RegexOptions.Compiled);
+        /// <summary>
         /// Begin tag
         /// </summary>
         internal static string BeginTag = "BEGIN";
@@ -240,6 +244,15 @@ namespace Smarty
             match = MethodTag2.Match(input, index + 1);
             if(match.Success)
                 return ProcessMethod(index + 1, match);
+            match = BuildEditControlTag.Match(input, index + 1);
+            if(match.Success)
+            {
+                Dictionary<string, string> parameters = new Dictionary<string, string>();
+                for (int p = 0 ; p < match.Groups["name"].Captures.Count ; p++)
+                    parameters[match.Groups["name"].Captures[p].Value] = match.Groups["value"].Captures[p].Value;
+                ProcessBuildEditControl(index + 1, match, parameters);
+                return index + match.Length;
+            }
             // Returning the same index tells Parse to emit the '{' literally and carry on with the
             // next character.
             return index;
