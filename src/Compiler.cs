@@ -175,7 +175,7 @@ namespace Smarty
         private int CrackComment(string input, int index)
         {
             // end of comment? 
-            int end = input.IndexOf(EndComment, index);
+            int end = input.IndexOf(EndComment, index + StartComment.Length);
             // 
             if(end < 0)
                 throw new ArgumentException
