@@ -89,7 +89,7 @@ namespace Smarty
                 case EDIT_FORMAT.EDIT_FORMAT_CHECKBOX:
                     if (!search)
                         return string.Format("<input type=\"checkbox\" name=\"{0}\" id=\"{0}\"{1}>", _name,
-                            _value == "1" || _value.ToLower() == "true" ? " checked" : string.Empty);
+                            _value == "1" || string.Equals(_value, "true", StringComparison.OrdinalIgnoreCase) ? " checked" : string.Empty);
                     string[] value = new string[] { _value };
                     html.AppendFormat("<select name=\"{0}\" id=\"{0}\">", _name);
                     html.Append(Option(string.Empty, _builder.PLEASE_SELECT, value));
