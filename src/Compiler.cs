@@ -420,8 +420,14 @@ namespace Smarty
                 // Pushing the record lets GetVar resolve the record's keys inside the body. The
                 // pop must follow the parse so that nested sections see the right record.
                 _stack.Push(list[i]);
-                Parse(body);
-                _stack.Pop();
+                try
+                {
+                    Parse(body);
+                }
+                finally
+                {
+                    _stack.Pop();
+                }
                 if (map != null && map.Contains("end"))
                     _output.Append(map["end"].ToString());
             }
