@@ -13,7 +13,7 @@ namespace Smarty
         /// Tables collection
         /// </summary>
         private Dictionary<string, Table> _tables = new Dictionary<string, Table>();
-        private Dictionary<string, Table> _subSonictables = new Dictionary<string, Table>();
+        private Dictionary<string, Table> _subSonicTables = new Dictionary<string, Table>();
         /// <summary>
         /// database type variable
         /// </summary>
@@ -87,8 +87,8 @@ namespace Smarty
         }
         public Dictionary<string, Table> SubSonicTables
         {
-            get { return _subSonictables; }
-            set { _subSonictables = value; }
+            get { return _subSonicTables; }
+            set { _subSonicTables = value; }
         }
        
         /// <summary>

@@ -36,13 +36,13 @@ namespace Smarty
         /// </summary>
         internal static Regex VariableTag = new Regex(@"\G\$[A-Za-z0-9_.]+\}", RegexOptions.Compiled);
         /// <summary>
-        /// Method definitions with $ in the begginning
+        /// Method definitions with $ in the beginning
         /// </summary>
         internal static Regex MethodTag = new Regex(@"\G\$([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+\}", RegexOptions.Compiled);
         /// <summary>
-        /// Method definitions without $ in the begginning
+        /// Method definitions without $ in the beginning
         /// </summary>
-        internal static Regex MethodTag2 = new Regex(@"\G([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+\}", RegexOptions.Compiled);
+        internal static Regex BareMethodTag = new Regex(@"\G([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+\}", RegexOptions.Compiled);
         /// <summary>
         /// Variable definitions
         /// </summary>
@@ -52,9 +52,9 @@ namespace Smarty
         /// </summary>
         internal static Regex Method = new Regex(@"\$([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+", RegexOptions.Compiled);
         /// <summary>
-        /// Method definitions
+        /// Method definitions without $ in the beginning
         /// </summary>
-        internal static Regex Method2 = new Regex(@"([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+", RegexOptions.Compiled);
+        internal static Regex BareMethod = new Regex(@"([A-Za-z0-9_.]+\s+)+[A-Za-z0-9_.]+", RegexOptions.Compiled);
         /// <summary>
         /// Build edit control tag: name=value pairs, each value bare or in double quotes
         /// </summary>
@@ -241,7 +241,7 @@ namespace Smarty
             match = MethodTag.Match(input, index + 1);
             if(match.Success)
                 return ProcessMethod(index + 1, match);
-            match = MethodTag2.Match(input, index + 1);
+            match = BareMethodTag.Match(input, index + 1);
             if(match.Success)
                 return ProcessMethod(index + 1, match);
             match = BuildEditControlTag.Match(input, index + 1);
@@ -294,11 +294,11 @@ namespace Smarty
             bool b = _values.TryGetValue("Captions", out res);
             if (b)
             {
-                Dictionary<string, string> _captionsArr = (Dictionary<string, string>)res;
+                Dictionary<string, string> captions = (Dictionary<string, string>)res;
                 // Needs a "Captions" entry of type Dictionary<string, string>. If that entry
                 // exists, a missing caption name throws KeyNotFoundException rather than giving an
                 // empty string.
-                return _captionsArr[name];
+                return captions[name];
             }
             return string.Empty;
         }
@@ -313,10 +313,10 @@ namespace Smarty
             bool b = _values.TryGetValue("MlangMessages", out res);
             if (b)
             {
-                Hashtable _messagesArr = (Hashtable)res;
+                Hashtable messages = (Hashtable)res;
                 // Needs a Hashtable; a missing message key yields null, which ExecuteMlangMessage
                 // turns into an empty string.
-                return _messagesArr[message];
+                return messages[message];
             }
             return "";
         }
@@ -333,12 +333,12 @@ namespace Smarty
             if (b)
             {
 
-                Dictionary<string, string> s = (Dictionary<string, string>)res;
-                if (s != null)
+                Dictionary<string, string> labels = (Dictionary<string, string>)res;
+                if (labels != null)
                 {
                     // The lookup uses only the label name; a label missing from an existing
                     // "Labels" dictionary throws KeyNotFoundException.
-                    return s[label];
+                    return labels[label];
                 }
             }
             return string.Empty;
@@ -359,14 +359,14 @@ namespace Smarty
             // Crack section pices
             CrackSection(input, index, out name, out body, out sectionEnd);
             // get real value
-            object var      = GetVar(name);
+            object value    = GetVar(name);
             // Position of the closing '}' of the END tag; Parse's loop increment moves past it.
             int ret         = sectionEnd;
-            // if var is null - just return sectionEnd;
-            if(var == null)
+            // if value is null - just return sectionEnd;
+            if(value == null)
                 return ret;
             // null if not 
-            if (var.GetType() == typeof(bool) && !bool.Parse(var.ToString()))
+            if (value.GetType() == typeof(bool) && !bool.Parse(value.ToString()))
                 return ret;
             // default 
             object begin    = null;
@@ -375,7 +375,7 @@ namespace Smarty
             // A dictionary with a "data" list repeats the body once per item. Any other value, or
             // a dictionary without a list, renders the body once. Optional "begin" and "end" text
             // wraps the output in both cases.
-            IDictionary map = var as IDictionary;
+            IDictionary map = value as IDictionary;
             IList list      = null;
             // try to parse as IDictionary
             if (map != null)
@@ -616,7 +616,7 @@ namespace Smarty
             {
                 // The form without $ handles only mlang_message. For other words the text is
                 // returned unchanged, without its braces.
-                match = Method2.Match(expression);
+                match = BareMethod.Match(expression);
                 if (match.Success)
                 {
                     string body = match.Value;
