@@ -195,12 +195,9 @@ namespace Smarty
         /// <returns></returns>
         private int GetLineNumber(string input, int index)
         {
-            string temp = input.Substring(0, index);
             // Line is 1-based: the number of newlines before the index plus one. For "ab\ncd" at
             // index 4 this gives 2.
-            if(temp.Split(new char[]{'\n'}) != null)
-                return temp.Split(new char[]{'\n'}).Length;
-            return 0;
+            return input.Substring(0, index).Split('\n').Length;
         }
         /// <summary>
         /// Get Column Number
@@ -210,12 +207,10 @@ namespace Smarty
         /// <returns></returns>
         private int GetColumnNumber(string input, int index)
         {
-            string temp = input.Substring(0, index);
+            string[] lines = input.Substring(0, index).Split('\n');
             // Column is 0-based: the count of characters after the last newline before the index.
             // For "ab\ncd" at index 4 this gives 1.
-            if(temp.Split(new char[]{'\n'}) != null)
-                return temp.Split(new char[]{'\n'})[temp.Split(new char[]{'\n'}).Length - 1].Length;
-            return 0;
+            return lines[lines.Length - 1].Length;
         }
         /// <summary>
         /// Process Token
@@ -264,11 +259,10 @@ namespace Smarty
         /// <returns></returns>
         private object GetVar(string name)
         {
-            object res = null;
+            object res;
             // Page-level values take precedence over record values. The stack enumerates from the
             // top down, so the innermost repeated record is searched first.
-            bool b = _values.TryGetValue(name, out res);
-            if (!b)
+            if (!_values.TryGetValue(name, out res))
             {
                 foreach (object o in _stack)
                 {
@@ -290,9 +284,8 @@ namespace Smarty
         /// <returns></returns>
         private string GetCaption(string name)
         {
-            object res = null;
-            bool b = _values.TryGetValue("Captions", out res);
-            if (b)
+            object res;
+            if (_values.TryGetValue("Captions", out res))
             {
                 Dictionary<string, string> captions = (Dictionary<string, string>)res;
                 // Needs a "Captions" entry of type Dictionary<string, string>. If that entry
@@ -309,9 +302,8 @@ namespace Smarty
         /// <returns></returns>
         private object GetMlangMessage(string message)
         {
-            object res = null;
-            bool b = _values.TryGetValue("MlangMessages", out res);
-            if (b)
+            object res;
+            if (_values.TryGetValue("MlangMessages", out res))
             {
                 Hashtable messages = (Hashtable)res;
                 // Needs a Hashtable; a missing message key yields null, which ExecuteMlangMessage
@@ -328,11 +320,9 @@ namespace Smarty
         /// <returns></returns>
         private string GetLabel(string table, string label)
         {
-            object res = null;
-            bool b = _values.TryGetValue("Labels", out res);
-            if (b)
+            object res;
+            if (_values.TryGetValue("Labels", out res))
             {
-
                 Dictionary<string, string> labels = (Dictionary<string, string>)res;
                 if (labels != null)
                 {
@@ -355,19 +345,18 @@ namespace Smarty
         {
             string name     = string.Empty;
             string body     = string.Empty;
+            // Position of the closing '}' of the END tag; Parse's loop increment moves past it.
             int sectionEnd  = -1;
             // Crack section pices
             CrackSection(input, index, out name, out body, out sectionEnd);
             // get real value
             object value    = GetVar(name);
-            // Position of the closing '}' of the END tag; Parse's loop increment moves past it.
-            int ret         = sectionEnd;
             // if value is null - just return sectionEnd;
             if(value == null)
-                return ret;
-            // null if not 
-            if (value.GetType() == typeof(bool) && !bool.Parse(value.ToString()))
-                return ret;
+                return sectionEnd;
+            // if value is false - just return sectionEnd;
+            if (value is bool && !(bool)value)
+                return sectionEnd;
             // default 
             object begin    = null;
             object end      = null;
@@ -395,7 +384,7 @@ namespace Smarty
                 // parse foreach if ilist reference exists
                 ParseForEach(body, begin, end, list, name);
             }
-            return ret;
+            return sectionEnd;
         
         }
         /// <summary>
@@ -643,24 +632,20 @@ namespace Smarty
             object obj;
             // Both "SnippetObject" and "SnippetParam" must be present. Otherwise the tag renders
             // as an empty string.
-            bool b = _values.TryGetValue("SnippetObject", out obj);
-            if (b)
+            if (_values.TryGetValue("SnippetObject", out obj))
             {
                 object objParam;
-                b = _values.TryGetValue("SnippetParam", out objParam);
-                if (b)
+                if (_values.TryGetValue("SnippetParam", out objParam))
                 {
-                    System.Type type = obj.GetType();
-                    MethodInfo m = type.GetMethod(param);
+                    MethodInfo m = obj.GetType().GetMethod(param);
                     if (m != null)
                     {
                         // Invoked with no instance, so the named public method must be static on
                         // the snippet object's type and take one parameter.
-                        object methodResult = m.Invoke(null, new object[1] { objParam });
+                        object methodResult = m.Invoke(null, new object[] { objParam });
                         if (methodResult != null)
                             return methodResult.ToString();
                     }
-
                 }
             }
             return string.Empty;
@@ -718,9 +703,8 @@ namespace Smarty
         /// <returns></returns>
         private int ProcessVariable(int index, Match match)
         {
-            string tempString = match.Value;
             // Only the trailing '}' is present here, because the match starts after the '{'.
-            string varName = tempString.Trim(new char[] { '{', '}' });
+            string varName = match.Value.Trim(new char[] { '{', '}' });
             // append   
             _output.Append(AssignVariables(varName));
             // fix index
@@ -734,8 +718,7 @@ namespace Smarty
         /// <returns></returns>
         private int ProcessMethod(int index, Match match)
         {
-            string tempString = match.Value;
-            string methodString = tempString.Trim(new char[] { '{', '}' });
+            string methodString = match.Value.Trim(new char[] { '{', '}' });
             // append   
             _output.Append(ExecuteMethod(methodString));
             // fix index
