@@ -20,7 +20,7 @@ namespace Smarty
         /// </summary>
         private StringBuilder _output;
         /// <summary>
-        /// Conpiler variables
+        /// Compiler variables
         /// </summary>
         private Dictionary<string, object> _values;
         /// <summary>
@@ -97,7 +97,7 @@ namespace Smarty
             set { _builder = value; }
         }
         /// <summary>
-        /// Tipical for .NET environments Page Request property
+        /// Typical for .NET environments Page Request property
         /// </summary>
         public HttpRequest Request { get { return _page.Request; } }
         /// <summary>
@@ -112,15 +112,15 @@ namespace Smarty
             _stack  = new Stack();
         }
         /// <summary>
-        /// Running param - thats all input and output code
+        /// Renders the template and returns the output
         /// </summary>
         /// <param name="input"></param>
         /// <returns></returns>
         public string Run(string input)
         {
-           // Output is reset on each call, so one Compiler can render several templates in turn.
-           // The stack is not reset here.
-           _output = new StringBuilder();
+            // Output is reset on each call, so one Compiler can render several templates in turn.
+            // The stack is not reset here.
+            _output = new StringBuilder();
             // start parsing process
             Parse(input);
             // return result
@@ -132,13 +132,13 @@ namespace Smarty
         /// <param name="input">Input string</param>
         private void Parse(string input)
         {
-            // loop throug all 
+            // loop through all 
             for (int n = 0 ; n < input.Length ; n++)
             {
                 // if this is comment -just skip it
                 if(input.Substring(n).StartsWith(StartComment))
                     n = ProcessComment(input, n);
-                // this is help mark
+                // this is a tag mark
                 else if ( input[n] == StartBracket)
                 {
                     // try to process this tag
@@ -176,7 +176,6 @@ namespace Smarty
         {
             // end of comment? 
             int end = input.IndexOf(EndComment, index + StartComment.Length);
-            // 
             if(end < 0)
                 throw new ArgumentException
                     (
@@ -226,7 +225,7 @@ namespace Smarty
             // section.
             if(i == index + 1)
                 return ProcessBegin(input, index);
-            // if there are no variables - its cant be variable
+            // if there is no $ - it can't be a variable
             Match match = VariableTag.Match(input, index + 1);
             // The order of these checks matters. A variable tag has no whitespace, so it is tried
             // before the method forms, and the $-prefixed method form is tried before the bare
@@ -253,7 +252,7 @@ namespace Smarty
             return index;
         }
         /// <summary>
-        /// Get variable valye
+        /// Get variable value
         /// </summary>
         /// <param name="name">Variable name</param>
         /// <returns></returns>
@@ -298,7 +297,7 @@ namespace Smarty
         /// <summary>
         /// Get m language string value
         /// </summary>
-        /// <param name="name">String name</param>
+        /// <param name="message">Message name</param>
         /// <returns></returns>
         private object GetMlangMessage(string message)
         {
@@ -347,7 +346,7 @@ namespace Smarty
             string body     = string.Empty;
             // Position of the closing '}' of the END tag; Parse's loop increment moves past it.
             int sectionEnd  = -1;
-            // Crack section pices
+            // Crack section pieces
             CrackSection(input, index, out name, out body, out sectionEnd);
             // get real value
             object value    = GetVar(name);
@@ -420,8 +419,8 @@ namespace Smarty
                 if (map != null && map.Contains("end"))
                     _output.Append(map["end"].ToString());
             }
-             if(end != null)
-                 _output.Append(end.ToString());
+            if(end != null)
+                _output.Append(end.ToString());
         }
         /// <summary>
         /// Parse begin operator
@@ -489,7 +488,7 @@ namespace Smarty
         /// </summary>
         /// <param name="index"></param>
         /// <param name="match"></param>
-        /// <param name="?"></param>
+        /// <param name="parameters"></param>
         private void ProcessBuildEditControl(int index, Match match, Dictionary<string, string> parameters)
         {
 
@@ -529,7 +528,7 @@ namespace Smarty
             // only from the page-level values, never from the record stack, so record fields
             // cannot be read this way.
             string propName = split[1].Trim();
-            // if not ccntains - return
+            // if not contains - return
             object o = null;
             if (!_values.TryGetValue(varName, out o))
                 return string.Empty;
@@ -568,7 +567,7 @@ namespace Smarty
             return expression;
         }
         /// <summary>
-        /// Exceute methods
+        /// Execute methods
         /// </summary>
         /// <param name="expression"></param>
         /// <returns></returns>
@@ -679,7 +678,6 @@ namespace Smarty
         /// <summary>
         /// Execute Label
         /// </summary>
-        /// <param name="?"></param>
         /// <param name="table"></param>
         /// <param name="label"></param>
         /// <returns></returns>
@@ -696,7 +694,7 @@ namespace Smarty
 
 
         /// <summary>
-        /// process variable - take it's value and put to the output string - just that
+        /// process variable - take its value and put to the output string - just that
         /// </summary>
         /// <param name="index">Index of the current character in the filtered template</param>
         /// <param name="match"></param>
