@@ -19,7 +19,7 @@ namespace Smarty
         /// </summary>
         private string _databaseType;
         /// <summary>
-        /// used rte varaible
+        /// used rte variable
         /// </summary>
         private string _rteType;
         /// <summary>
@@ -51,7 +51,7 @@ namespace Smarty
         /// </summary>
         public string ADD_NEW;
         /// <summary>
-        /// lease select
+        /// please select
         /// </summary>
         public string PLEASE_SELECT;
         /// <summary>

@@ -15,7 +15,7 @@ namespace Smarty
         /// </summary>
         public Table Container { get; set; }
         /// <summary>
-        /// Parent Filed
+        /// Parent field
         /// </summary>
         public Field Parent
         {
@@ -31,7 +31,7 @@ namespace Smarty
             }
         }
         /// <summary>
-        /// Child filed
+        /// Child field
         /// </summary>
         public Field Child
         {
@@ -40,9 +40,8 @@ namespace Smarty
             // first one found is returned. Returns null when none does.
             get
             {
-                foreach (string key in Container.Fields.Keys)
+                foreach (Field field in Container.Fields.Values)
                 {
-                    Field field = Container.Fields[key];
                     // The comparison is case-sensitive and ordinal, so the names must match
                     // exactly.
                     if (field.CategoryControl == Name)
@@ -118,7 +117,7 @@ namespace Smarty
         /// </summary>
         private string _categoryControl;
         /// <summary>
-        /// LookuType private variable
+        /// LookupType private variable
         /// </summary>
         private ushort _lookupType;
         /// <summary>
@@ -259,7 +258,7 @@ namespace Smarty
             set { _fastType = value; }
         }
         /// <summary>
-        /// UseCetegory public property
+        /// UseCategory public property
         /// </summary>
         public bool UseCategory
         {
@@ -440,7 +439,7 @@ namespace Smarty
         }
         
         /// <summary>
-        /// DateEditype public property
+        /// DateEditType private variable
         /// </summary>
         
         private int _dateEditType;
@@ -457,7 +456,7 @@ namespace Smarty
         /// </summary>
         private int _nCols;
         ///<summary>
-        /// Up permission
+        /// Field permissions
         /// </summary>
         private bool _fieldPermissions;
         /// <summary>
@@ -473,7 +472,7 @@ namespace Smarty
         /// </summary>
         private bool _addNewItem;
         /// <summary>
-        /// add new item
+        /// advanced add
         /// </summary>
         private bool _advancedAdd;
         /// <summary>
@@ -532,7 +531,7 @@ namespace Smarty
         }
         /// <summary>
         /// CreateThumbnail public property
-        /// 
+        /// </summary>
         public bool CreateThumbnail
         {
             get { return _createThumbnail; }
@@ -555,7 +554,7 @@ namespace Smarty
             set { _addNewItem = value; }
         }
         /// <summary>
-        /// AdvancedALter public property
+        /// AdvancedAdd public property
         /// </summary>
         public bool AdvancedAdd
         {
@@ -605,7 +604,6 @@ namespace Smarty
         /// <summary>
         /// Lookup fields container ( for select statements)
         /// </summary>
-        /// 
         public List<LookupField> LookupFields
         {
             get { return _lookupFields; }
@@ -645,7 +643,6 @@ namespace Smarty
         /// <summary>
         /// Thumbnailed
         /// </summary>
-        /// 
         private bool _thumbnailed;
         public bool Thumbnailed
         {
@@ -655,7 +652,6 @@ namespace Smarty
         /// <summary>
         /// Thumb field
         /// </summary>
-        /// 
         private string _thumbField;
         public string ThumbField
         {

@@ -1,7 +1,7 @@
 namespace Smarty
 {
     /// <summary>
-    /// Smarty looup field container
+    /// Smarty lookup field container
     /// </summary>
     public class LookupField
     {
