@@ -456,11 +456,8 @@ namespace Smarty
             // if error
             if(beginEnd < 0)
             {
-               // Searches from the '{' of the BEGIN tag, so this finds the '}' that closes it.
-               throw new ArgumentException
-                    (
-                    string.Format
-                    ("Compile error: No closing bracket found"));
+                // Searches from the '{' of the BEGIN tag, so this finds the '}' that closes it.
+                throw new ArgumentException("Compile error: No closing bracket found");
             }
             // get section name
             string sectionName = input.Substring(index + BeginTag.Length + 1, beginEnd - index -  BeginTag.Length - 1).Trim();
@@ -470,10 +467,7 @@ namespace Smarty
             // Get end section tag position
             int endTagPos = input.IndexOf(EndTag + " " + sectionName + "}", beginEnd);
             if(endTagPos < 0)
-                throw new ArgumentException
-                    (
-                    string.Format
-                    ("Compile error: No closing tag"));
+                throw new ArgumentException("Compile error: No closing tag");
             // Get body
             body = input.Substring(beginEnd + 1, endTagPos - beginEnd - 2);
             // Get section end tag
